@@ -863,11 +863,11 @@ public class VehicalSelection : MonoBehaviour {
 			buyImage.SetActive (true);
 			priceTxt.text = secondSkinPrice.ToString ();
 			SkinBuyBtn.SetActive (true);
-			skinLock1.SetActive (true);
+			skinLock2.SetActive (true);
 			Lock.SetActive (true);
 		} else {
 			buyImage.SetActive (false);
-			skinLock1.SetActive (false);
+			skinLock2.SetActive (false);
 			SkinBuyBtn.SetActive (false);
 			Lock.SetActive (false);
 		}
@@ -918,7 +918,7 @@ public class VehicalSelection : MonoBehaviour {
 				ss = "V" + BusNumber + "L" + 3;
 
 				buyImage.SetActive (false);
-				skinLock1.SetActive (false);
+				skinLock2.SetActive (false);
 				SkinBuyBtn.SetActive (false);
 				Lock.SetActive (false);
 				PlayerPrefs.SetInt (ss, 1);

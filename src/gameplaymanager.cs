@@ -159,7 +159,7 @@ public class gameplaymanager : MonoBehaviour {
         while(!operation.isDone)
         {
             // Clamp01 keeps the displayed figure within 0 to 100.
-            float progress = Mathf.Clamp01(operation.progress / 0.1f);
+            float progress = Mathf.Clamp01(operation.progress / 0.9f);
             LoadingTXT.text = (progress*100).ToString("0");
             Debug.Log(progress);
             yield return null;
