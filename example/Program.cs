@@ -126,7 +126,7 @@ public static class Scenes
 		g.allMissions = Many(10, i => Add<MissionManager>("Mission" + (i + 1), false));
 		g.Playerpositions = Many(10, i => Obj("StartPosition" + i, false));
 		for (var i = 0; i < 10; i++)
-			g.Playerpositions[i].transform.position = new Vector3 { x = 10 * i };
+			g.Playerpositions[i].transform.position = new Vector3 { x = 10 * (i + 1) };
 		Add<Collider>("Cube", true, Obj("Crate"));
 	}
 
