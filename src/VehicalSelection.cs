@@ -298,6 +298,7 @@ public class VehicalSelection : MonoBehaviour {
 		// This must run while BusNumber still names the vehicle being left, so that vehicle goes
 		// back to its first skin before the index changes.
 		ResetTextures ();
+		SkinBuyBtn.SetActive (false);
 		// The index does not wrap below 0, and only the UI is refreshed. Vehicle 0 never shows
 		// Lock or UnlockBtn, whatever "V0L" holds.
 		if (BusNumber == 0) {
@@ -577,6 +578,7 @@ public class VehicalSelection : MonoBehaviour {
 	public void OnClickRight()
 	{
 		ResetTextures ();
+		SkinBuyBtn.SetActive (false);
 		// Only indexes 0 to 5 move up, and at 6 or 7 no branch changes BusNumber, so this button
 		// reaches 6 at most.
 		if (BusNumber == 0) {

@@ -60,9 +60,10 @@ public class gameplaymanager : MonoBehaviour {
         CoverShooter.Crosshair.GameComplete = false;
 
         // These statics outlive scene loads, so they must be cleared here, or a restarted mission
-        // would finish at once.
+        // would finish or fail at once.
         landingFlag = false;
         missionCompleteFlag = false;
+        missionFailedFlag = false;
 
         currentMission = PlayerPrefs.GetInt("MS");
         gunSelected = PlayerPrefs.GetInt("VS");

@@ -322,6 +322,9 @@ public class JobTests
 		Engine.Run(3);
 		Assert.False(On("failPanal"));
 		Assert.Equal(0, Count("analytics: Mission_Failed Count=1"));
+		G.OnclickRestart();
+		Engine.Run(7);
+		Assert.False(On("failPanal"));
 	}
 
 	// Job 14
