@@ -12,13 +12,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, through the scenes that the example builds, then the rules the jobs rest on.
+/// Each of the scripts' tasks through the scenes that the example builds, then the rules they rest on.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	readonly StringWriter log = new();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
@@ -47,7 +47,6 @@ public class JobTests
 			Assert.True(Count(line) > 0, line);
 	}
 
-	// Job 1
 	[Fact]
 	public void OpeningTheScreenFadesTheOverlayShowsCoinsSkinLocksAndFirstSkins()
 	{
@@ -67,7 +66,6 @@ public class JobTests
 			Assert.Same(V.WeaponTexture[i * 3], V.weaponMats[i].mainTexture);
 	}
 
-	// Job 2
 	[Fact]
 	public void BrowsingShowsEachVehicleWithItsLocksPriceAndThumbnails()
 	{
@@ -103,7 +101,6 @@ public class JobTests
 		Assert.Equal("Sprite18", V.WeaponPlaces[0].sprite.name);
 	}
 
-	// Job 3
 	[Fact]
 	public void StatBarsMoveTowardTheShownVehiclesStats()
 	{
@@ -114,7 +111,6 @@ public class JobTests
 			Assert.InRange(bar.fillAmount, stats[0] - 0.01f, stats[0] + 0.016f);
 	}
 
-	// Job 4
 	[Fact]
 	public void PreviewingASkinShowsItsTextureAndALockedSkinItsPriceAndOwnLock()
 	{
@@ -131,7 +127,6 @@ public class JobTests
 		Assert.Same(V.WeaponTexture[0], V.weaponMats[0].mainTexture);
 	}
 
-	// Job 5
 	[Fact]
 	public void BuyingAVehicleTakesItsPriceAndUnlocksIt()
 	{
@@ -163,7 +158,6 @@ public class JobTests
 		Assert.True(On("insufficent"));
 	}
 
-	// Job 6
 	[Fact]
 	public void BuyingSkinsUnlocksEachWithItsOwnLock()
 	{
@@ -179,7 +173,6 @@ public class JobTests
 		Assert.False(On("skinLock1") || On("skinLock2") || On("SkinBuyBtn"));
 	}
 
-	// Job 7
 	[Fact]
 	public void ChoosingSavesTheVehicleAndOpensTheNextPanel()
 	{
@@ -198,7 +191,6 @@ public class JobTests
 		Assert.True(On("Next"));
 	}
 
-	// Job 8
 	[Fact]
 	public void BackOpensTheBackPanelThenDropsTheOverlay()
 	{
@@ -212,7 +204,6 @@ public class JobTests
 		Assert.False(On("BlackScreen"));
 	}
 
-	// Job 9
 	[Fact]
 	public void ShowVehicalShowsTheVehicleAgainAfterThePanelHidIt()
 	{
@@ -223,7 +214,6 @@ public class JobTests
 		Assert.True(V.Busues[0].activeSelf);
 	}
 
-	// Job 10
 	[Fact]
 	public void MissionZeroOpensWithTheParachuteAndItsTutorial()
 	{
@@ -254,7 +244,6 @@ public class JobTests
 		Assert.False(On("lvl3"));
 	}
 
-	// Job 11
 	[Fact]
 	public void LandingStartsTheFirstMissionOnFoot()
 	{
@@ -266,7 +255,6 @@ public class JobTests
 		Assert.Equal(G.Playerpositions[0].transform.position, Scenes.Player.transform.position);
 	}
 
-	// Job 12
 	[Fact]
 	public void CompletingAMissionPaysRaisesProgressAndShowsThePanel()
 	{
@@ -295,7 +283,6 @@ public class JobTests
 		Assert.Equal(9, PlayerPrefs.GetInt("MS"));
 	}
 
-	// Job 13
 	[Fact]
 	public void FailingAMissionShowsTheFailPanelFiveSecondsLater()
 	{
@@ -327,7 +314,6 @@ public class JobTests
 		Assert.False(On("failPanal"));
 	}
 
-	// Job 14
 	[Fact]
 	public void PauseStopsTimeAndResumeRestoresItWithTheBanner()
 	{
@@ -343,7 +329,7 @@ public class JobTests
 		Assert.Equal(2, Count("ad: AdmobBannerTopCenter"));
 	}
 
-	// Job 15, from the pause panel: the time scale is restored before the timed load.
+	// From the pause panel: the time scale is restored before the timed load.
 	[Fact]
 	public void RestartFromThePausePanelReloadsTheGameplayScene()
 	{
@@ -358,7 +344,6 @@ public class JobTests
 		Assert.NotSame(before, G);
 	}
 
-	// Job 16
 	[Fact]
 	public void MainMenuLoadsSceneZeroWhileTheLoadingTextCountsTo100()
 	{
@@ -377,7 +362,6 @@ public class JobTests
 		Assert.IsType<VehicalSelection>(Scenes.Script);
 	}
 
-	// Job 17
 	[Fact]
 	public void NextMissionWritesProgressBackAndLoadsTheMenu()
 	{
@@ -391,7 +375,6 @@ public class JobTests
 		Assert.IsType<VehicalSelection>(Scenes.Script);
 	}
 
-	// Job 18
 	[Fact]
 	public void DeathBelowOneHealthFailsTheMissionOnce()
 	{
@@ -405,7 +388,6 @@ public class JobTests
 		Assert.False(gameplaymanager.missionFailedFlag);
 	}
 
-	// Job 19
 	[Fact]
 	public void TouchingACubeHidesItsParentAndNothingElseDoes()
 	{
@@ -416,7 +398,7 @@ public class JobTests
 		Assert.False(On("Crate"));
 	}
 
-	// Job 20, and "MS" 5 forcing gun 6
+	// The saved gun, and "MS" 5 forcing gun 6
 	[Fact]
 	public void TheInventoryHoldsTheSavedGunAndHidesIt()
 	{
