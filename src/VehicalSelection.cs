@@ -186,8 +186,7 @@ public class VehicalSelection : MonoBehaviour {
 		// to match Busues.
 		for (int i = 0; i < Busues.Length; i++) {
 
-			temp = i * 3;
-			weaponMats[i].mainTexture = WeaponTexture [temp];
+			weaponMats[i].mainTexture = WeaponTexture [i * 3];
 
 		}
 		playercoins = PlayerPrefs.GetInt ("PlayerCoins");
@@ -569,10 +568,9 @@ public class VehicalSelection : MonoBehaviour {
 		}
 
 		// The thumbnails follow the n*3 layout, so vehicle 4 shows images 12, 13 and 14.
-		temp = BusNumber * 3;
-		WeaponPlaces [0].sprite = WeaponImages [temp];
-		WeaponPlaces [1].sprite = WeaponImages [temp + 1];
-		WeaponPlaces [2].sprite = WeaponImages [temp + 2];
+		WeaponPlaces [0].sprite = WeaponImages [BusNumber * 3];
+		WeaponPlaces [1].sprite = WeaponImages [BusNumber * 3 + 1];
+		WeaponPlaces [2].sprite = WeaponImages [BusNumber * 3 + 2];
 
 	}
 	public void OnClickRight()
@@ -797,19 +795,16 @@ public class VehicalSelection : MonoBehaviour {
 		} else if (BusNumber == 7) {
 
 		}
-		temp = BusNumber * 3;
-		WeaponPlaces [0].sprite = WeaponImages [temp];
-		WeaponPlaces [1].sprite = WeaponImages [temp + 1];
-		WeaponPlaces [2].sprite = WeaponImages [temp + 2];
+		WeaponPlaces [0].sprite = WeaponImages [BusNumber * 3];
+		WeaponPlaces [1].sprite = WeaponImages [BusNumber * 3 + 1];
+		WeaponPlaces [2].sprite = WeaponImages [BusNumber * 3 + 2];
 	}
 
-	int temp;
 	int skinIndex;
 	public void ClickFirstImage()
 	{
 		// The first skin has no price, so only the vehicle's own lock matters here.
-		temp = BusNumber * 3;
-		weaponMats[BusNumber].mainTexture = WeaponTexture[temp];
+		weaponMats[BusNumber].mainTexture = WeaponTexture[BusNumber * 3];
 
 		skinIndex = 0;
 
@@ -828,9 +823,7 @@ public class VehicalSelection : MonoBehaviour {
 	}
 	public void ClickSecondImage()
 	{
-		temp = BusNumber * 3;
-		temp = temp + 1;
-		weaponMats[BusNumber].mainTexture = WeaponTexture[temp];
+		weaponMats[BusNumber].mainTexture = WeaponTexture[BusNumber * 3 + 1];
 
 
 
@@ -853,9 +846,7 @@ public class VehicalSelection : MonoBehaviour {
 	}
 	public void ClickThirdImage()
 	{
-		temp = BusNumber * 3;
-		temp = temp + 2;
-		weaponMats[BusNumber].mainTexture = WeaponTexture[temp];
+		weaponMats[BusNumber].mainTexture = WeaponTexture[BusNumber * 3 + 2];
 
 
 		skinIndex = 2;
@@ -883,8 +874,7 @@ public class VehicalSelection : MonoBehaviour {
 	{
 
 		for (int i = 0; i < 7; i++) {
-			temp = BusNumber * 3;
-			weaponMats [BusNumber].mainTexture = WeaponTexture [temp];
+			weaponMats [BusNumber].mainTexture = WeaponTexture [BusNumber * 3];
 
 		}
 	}
