@@ -3,19 +3,19 @@ using CoverShooter;
 
 public class CharacterCostumTask : MonoBehaviour {
 
-	CharacterHealth ch;
+	CharacterHealth health;
 
 	bool dead;
 	// Use this for initialization
 	void Start () {
 		dead = false;
-		ch = transform.GetComponent<CharacterHealth> ();
+		health = transform.GetComponent<CharacterHealth> ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// The dead latch means the flag is set only once. Health below 1 counts as death.
-		if (!dead && ch.Health < 1f) {
+		if (!dead && health.Health < 1f) {
 
 			dead = true;
 
