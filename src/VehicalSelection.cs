@@ -58,7 +58,7 @@ public class VehicalSelection : MonoBehaviour {
 	public float[] ACCArr;
 	public float[] HandArr;
 	public float[] PowerArr;
-	int firstSKinPrice;
+	int firstSkinPrice;
 	int secondSkinPrice;
 
 	public int[] VehicalPrices;
@@ -150,9 +150,9 @@ public class VehicalSelection : MonoBehaviour {
 	void Start () {
 
 
-		// The second thumbnail uses key "V{n}L2" at firstSKinPrice, and the third uses "V{n}L3" at
+		// The second thumbnail uses key "V{n}L2" at firstSkinPrice, and the third uses "V{n}L3" at
 		// secondSkinPrice.
-		firstSKinPrice = 12000;
+		firstSkinPrice = 12000;
 		secondSkinPrice = 20000;
 
 
@@ -833,7 +833,7 @@ public class VehicalSelection : MonoBehaviour {
 		ss = "V" + BusNumber + "L" + 2;
 		if (PlayerPrefs.GetInt (ss) == 0) {
 			buyImage.SetActive (true);
-			priceTxt.text = firstSKinPrice.ToString ();
+			priceTxt.text = firstSkinPrice.ToString ();
 			SkinBuyBtn.SetActive (true);
 			skinLock1.SetActive (true);
 			Lock.SetActive (true);
@@ -891,7 +891,7 @@ public class VehicalSelection : MonoBehaviour {
 		// secondSkinPrice.
 		if (skinIndex == 1) {
 			
-			if (playercoins >= firstSKinPrice) {
+			if (playercoins >= firstSkinPrice) {
 				ss = "V" + BusNumber + "L" + 2;
 
 				buyImage.SetActive (false);
